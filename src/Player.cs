@@ -299,7 +299,7 @@ public ParticleSystem leveluptexto ;
 	}
 
 	/// <summary>
-	/// Switches to the dead texture, sets morreu, stops the run, sends an active vampire or witch
+	/// Switches to the dead texture, sets morreu, stops the run, sends an active reaper or witch
 	/// boss away, and shows the end HUD one second later.
 	/// </summary>
 	IEnumerator Morrer(){
@@ -313,7 +313,7 @@ audioCorrida.Stop();
 		Gameplay.Instancia.moving = false ;
 		gameUI._hudGame.gameObject.SetActive(false);
  		if (Gameplay.Instancia.bossAtivo) {
-			if (Gameplay.Instancia.bossSelected == Gameplay.BossType.vampire) {
+			if (Gameplay.Instancia.bossSelected == Gameplay.BossType.reaper) {
 				StartCoroutine (Gameplay.Instancia.boss.VaiEmbora ());
 			}
 			if (Gameplay.Instancia.bossSelected == Gameplay.BossType.witch) {
