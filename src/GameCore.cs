@@ -629,11 +629,11 @@ public class GameCore : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// This writes only to PlayerPrefs. bossRecord in memory keeps its value from launch, so
-	/// GetBossRecord returns the old record until the next start.
+	/// Saves the record and keeps bossRecord in memory in step with it.
 	/// </summary>
 	public void SetBossRecord(int val)
 	{
+		bossRecord = val;
 		PlayerPrefs.SetInt("bossRecord",val);
 		PlayerPrefs.Save();
 	}
@@ -643,10 +643,11 @@ public class GameCore : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Like SetBossRecord, this does not update distanceRecord in memory.
+	/// Like SetBossRecord, this keeps distanceRecord in memory in step with what is saved.
 	/// </summary>
 	public void SetDistanceRecord(int val)
 	{
+		distanceRecord = val;
 		PlayerPrefs.SetInt("distanceRecord",val);
 		PlayerPrefs.Save();
 	}

@@ -190,7 +190,7 @@ public class HUDMainMenu : MonoBehaviour {
 		switch (rand) {
 		case 0:
 			popUpMsg.ShowMensg ("\nYou won\n50 coins today!" + "\n\n" + "Nice!!");
-			GameCore.Instancia.AddMoedas (30, true);
+			GameCore.Instancia.AddMoedas (50, true);
 			break;
 		case 1:
 			popUpMsg.ShowMensg ("\nYou won a\nHealth Potion today!" + "\n\n" + "A toast!!");

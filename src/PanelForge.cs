@@ -67,7 +67,7 @@ public class PanelForge : MonoBehaviour {
         items[9].unlocked = GameCore.Instancia.LuckyAmuletOfAxe;
         // Equipped state is matched by comparing the enum name as text with the names GameCore
         // stores.
-        for (int i = 1; i < items.Length - 1; i++) { // retriving equipped items
+        for (int i = 1; i < items.Length; i++) { // retriving equipped items
             if (items[i].itemName.ToString() == GameCore.Instancia.amuletEquipped || items[i].itemName.ToString() == GameCore.Instancia.ringEquipped) {
                 items[i].equiped = true;
             } else {
@@ -94,7 +94,7 @@ public class PanelForge : MonoBehaviour {
     public void PressedEquip() {
         // Clears the flags of the previously stored amulet and ring before the current item is
         // marked, so only one of each shows as equipped.
-        for (int i = 1; i < items.Length - 1; i++) { // unequip current amulet and ring
+        for (int i = 1; i < items.Length; i++) { // unequip current amulet and ring
             if (items[i].itemName.ToString() == equipedAmulet || items[i].itemName.ToString() == equipedRing) {
                 items[i].equiped = false;
             }
