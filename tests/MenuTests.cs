@@ -19,12 +19,12 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ForgeShowsTheLastItemEquippedAndFreesItWhenAnotherAmuletIsEquipped()
 	{
-		PlayerPrefs.SetInt("LuckyAmuletOfAxe", 1);
-		PlayerPrefs.SetInt("LuckyAmuletOfSword", 1);
-		PlayerPrefs.SetString("amuletEquipped", "LuckyAmuletOfAxe");
+		PlayerPrefs.SetInt("ingots", 6);
 		PlayerPrefs.Save();
 		Boot();
-		string axe = Shown("press HUDMainMenu.PressedForge", "press PanelForge.PreviousItem", "show");
+		Do("press HUDMainMenu.PressedForge", "press PanelForge.NextItem", "press PanelForge.PressedForge");
+		Do("press PanelForge.PreviousItem", "press PanelForge.PreviousItem", "press PanelForge.PressedForge", "press PanelForge.PressedEquip");
+		string axe = Shown("press HUDMainMenu.PressedBackFromForge", "press HUDMainMenu.PressedForge", "press PanelForge.PreviousItem", "show");
 		Assert.Contains("ItemName: Lucky Amulet Of Axe", axe);
 		Assert.Contains("Equipped: Equipped", axe);
 		Assert.DoesNotContain("ButtonEquip", axe);
