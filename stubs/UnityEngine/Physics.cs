@@ -138,24 +138,32 @@ namespace UnityEngine
 			var events = new List<KeyValuePair<Collider2D, Collider2D>>();
 			var particles = new List<KeyValuePair<Collider2D, Collider2D>>();
 			var now = new HashSet<long>();
-			for (int i = 0; i < colliders.Count; i++)
+			int n = colliders.Count;
+			var areas = new ParticleSystem[n];
+			var bodies = new Rigidbody2D[n];
+			for (int i = 0; i < n; i++)
 			{
-				for (int j = i + 1; j < colliders.Count; j++)
+				areas[i] = colliders[i].GetComponent<ParticleSystem>();
+				bodies[i] = colliders[i].attachedRigidbody;
+			}
+			for (int i = 0; i < n; i++)
+			{
+				for (int j = i + 1; j < n; j++)
 				{
 					Collider2D a = colliders[i], b = colliders[j];
-					bool pa = ParticleArea(a), pb = ParticleArea(b);
-					if (pa || pb)
+					if (areas[i] != null || areas[j] != null)
 					{
-						if (pa && pb) continue;
-						Collider2D area = pa ? a : b, other = pa ? b : a;
-						if (!area.GetComponent<ParticleSystem>().isPlaying || !a.Overlaps(b)) continue;
+						if (areas[i] != null && areas[j] != null) continue;
+						int k = areas[i] != null ? i : j;
+						Collider2D area = colliders[k], other = k == i ? b : a;
+						if (!areas[k].isPlaying || !a.Overlaps(b)) continue;
 						long pkey = -((long)area.id << 32 | (uint)other.id);
 						now.Add(pkey);
 						if (!overlaps.Contains(pkey)) particles.Add(new KeyValuePair<Collider2D, Collider2D>(area, other));
 						continue;
 					}
 					if (!a.isTrigger && !b.isTrigger) continue;
-					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
+					Rigidbody2D ra = bodies[i], rb = bodies[j];
 					if (ra == null && rb == null || ra != null && ra == rb || !a.Overlaps(b)) continue;
 					long key = (long)a.id << 32 | (uint)b.id;
 					now.Add(key);
