@@ -19,6 +19,8 @@ namespace Play
 			Host.RegisterScene("loader", Loader);
 			Host.RegisterScene("mainMenu", MainMenu);
 			Host.RegisterScene("dungeon", Dungeon);
+			Host.RegisterScene("tweenChain", TweenChain);
+			Host.RegisterScene("tweenFlow", TweenFlow);
 		}
 
 		static void Loader()
