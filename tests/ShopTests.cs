@@ -16,4 +16,50 @@ public class ShopTests : GameTest
 		Assert.Equal(70, PlayerPrefs.GetInt("coins"));
 		Assert.Equal(1, PlayerPrefs.GetInt("hpPotion"));
 	}
+
+	[Fact]
+	public void ManaPotionCosts50AndAtMostFiveAreStored()
+	{
+		PlayerPrefs.SetInt("coins", 120);
+		PlayerPrefs.SetInt("manaPotion", 4);
+		PlayerPrefs.Save();
+		Boot();
+		string shown = Shown("press HUDMainMenu.PressedShop", "press HUDShop.buyManaPotion", "show");
+		Assert.Contains("ShopCoins: 70\nShopHpPotions: 0\nShopManaPotions: 5", shown);
+		Assert.Contains("you put the potion purchased", shown);
+		Assert.Contains("PopUpText: you may not store over\\n\\n5 mana potions", Shown("press HUDShop.buyManaPotion", "show"));
+		PlayerPrefs.path = PlayerPrefs.path;
+		Assert.Equal(70, PlayerPrefs.GetInt("coins"));
+		Assert.Equal(5, PlayerPrefs.GetInt("manaPotion"));
+	}
+
+	[Fact]
+	public void AngelWingCosts300SavedCoins()
+	{
+		PlayerPrefs.SetInt("coins", 300);
+		PlayerPrefs.Save();
+		Boot();
+		string shown = Shown("press HUDMainMenu.PressedShop", "press HUDShop.buyAngelWing", "show");
+		Assert.Contains("ShopCoins: 0", shown);
+		Assert.Contains("ShopAngelWings: 1", shown);
+		Assert.Contains("you put the angel wing purchased", shown);
+		PlayerPrefs.path = PlayerPrefs.path;
+		Assert.Equal(0, PlayerPrefs.GetInt("coins"));
+		Assert.Equal(1, PlayerPrefs.GetInt("angelWing"));
+	}
+
+	[Fact]
+	public void ShopRefusesASixthHealthPotionAndWhatTheCoinsDoNotCover()
+	{
+		PlayerPrefs.SetInt("coins", 49);
+		PlayerPrefs.SetInt("hpPotion", 5);
+		PlayerPrefs.Save();
+		Boot();
+		Do("press HUDMainMenu.PressedShop");
+		Assert.Contains("PopUpText: you may not store over\\n\\n5 health potions", Shown("press HUDShop.buyHpPotion", "show"));
+		Core.SaveHpPotion(-1);
+		foreach (string buy in new[] { "buyHpPotion", "buyManaPotion", "buyAngelWing" })
+			Assert.Contains("PopUpText: You do not have enough coins.", Shown("press HUDShop." + buy, "show"));
+		Assert.Equal("49 4 0 0", string.Join(" ", Core.coins, Core.hpPotion, Core.manaPotion, Core.angelWing));
+	}
 }
