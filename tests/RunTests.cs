@@ -193,9 +193,10 @@ public class RunTests : DungeonTest
 		Until(() => Game.boss.gameObject.activeSelf && Game.boss.estado == Boss.Estado.esperando);
 		Die();
 		Assert.False(Game.bossAtivo);
-		Assert.Contains("no active object Boss", Shown("press Gameplay.UseAngelWing", "wait 1", "show Boss"));
+		Do("press Gameplay.UseAngelWing");
 		float revived = Time.time;
-		Assert.InRange(Until(() => Game.bossAtivo) - revived, 58.9f, 59.2f);
+		Assert.Contains("no active object Boss", Shown("wait 1", "show Boss"));
+		Assert.InRange(Until(() => Game.bossAtivo) - revived, 59.9f, 60.2f);
 		Die();
 		string shown = Shown("press Gameplay.UseAngelWing", "wait 1", "show");
 		Assert.Contains("HudEnd: Game over", shown);
