@@ -7,7 +7,7 @@ public class HUDEnd : MonoBehaviour {
 	public Text recordsBossLabel;
 	public Text recordsDistanceLabel;
 
-	bool showAdNext = true;
+	static bool showAdNext = true;
 
 	// Use this for initialization
 	void Start () {

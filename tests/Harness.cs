@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Reflection;
 using Play;
 using UnityEngine;
 using Xunit;
@@ -21,6 +22,8 @@ public abstract class GameTest : IDisposable
 	{
 		File.Delete(prefs);
 		PlayerPrefs.path = prefs;
+		// A new launch starts with the end screen's ad turn fresh.
+		typeof(HUDEnd).GetField("showAdNext", BindingFlags.NonPublic | BindingFlags.Static)?.SetValue(null, true);
 		Console.SetOut(output);
 	}
 

@@ -90,10 +90,11 @@ public class RunTests : DungeonTest
 		Do("press Gameplay.TryAgain", "wait 0.5", "press Player.StartGame");
 		for (int i = 0; i < 1200 && Hero.transform.position.y > -0.7f; i++) Do("wait 0.1"); // no jump: into the pit
 		int distance = (int)Game.distancia;
-		Do("wait 4");
+		shown = Shown("wait 4", "show");
 		Assert.InRange(distance, 21, 120);
 		Assert.True(Hero.hp > 0 && Hero.transform.position.y < -0.7f);
-		Assert.Contains("DistanceRecord: New distance record:\\n" + distance + "m", Shown("show"));
+		Assert.DoesNotContain("ad:", shown); // every other end screen, across TryAgain too
+		Assert.Contains("DistanceRecord: New distance record:\\n" + distance + "m", shown);
 		Assert.Equal(distance, PlayerPrefs.GetInt("distanceRecord"));
 	}
 
