@@ -244,4 +244,143 @@ public class PlayerTests : GameTest
 		Assert.True(skeleton == null);
 		Assert.InRange(Core.coins - coins, 1, 4);
 	}
+
+	[Fact]
+	public void ItemPoolGrowsWithUnlockedClassesAndTheEquippedAmulet()
+	{
+		Run();
+		Assert.Equal(new[] { 0, 1, 2, 6 }, Gameplay.Instancia.itensDisponiveis);
+		Run(1, 15, new[] { "buy warriorpack", "buy vikingpack" }.Concat(Forge(9, false)).ToArray());
+		Assert.Equal(new[] { 0, 1, 2, 0, 5, 5, 6, 5 }, Gameplay.Instancia.itensDisponiveis);
+	}
+
+	[Fact]
+	public void BlocksFillTheirPointsByDistance()
+	{
+		Run();
+		Bloco block = Gameplay.Instancia.plataforma1.GetComponent<Bloco>();
+		foreach (var (distance, points, kinds) in new[] { (100f, 3, "Esqueleto Grade Item"),
+			(300f, 3, "Esqueleto EsqueletoMago Grade Item"), (450f, 2, "Esqueleto EsqueletoCarrasco EsqueletoMago Item") })
+		{
+			Gameplay.Instancia.distancia = distance;
+			var seen = new System.Collections.Generic.SortedSet<string>();
+			for (int i = 0; i < 40; i++)
+			{
+				block.StartCoroutine(block.Clean());
+				block.gameObject.SetActive(true);
+				Assert.Equal(3, block.content.Count);
+				foreach (GameObject c in block.content.Take(points))
+					seen.Add(c.name.StartsWith("Item") ? "Item" : c.name.Replace("(Clone)", ""));
+			}
+			Assert.Equal(kinds, string.Join(" ", seen));
+		}
+	}
+
+	static GameObject[] All(string name)
+	{
+		return Object.FindObjectsOfType<Transform>().Where(t => t.name == name).Select(t => t.gameObject).ToArray();
+	}
+
+	[Fact]
+	public void SkillOneIsSharedByEachClassPairForFiveMana()
+	{
+		Run(60, 15, AllPacks);
+		foreach (var (item, effect, count) in new[] { ("Espada", "OndaEspada(Clone)", 1), ("Cajado", "Dragao(Clone)", 1),
+			("Arco", "Flecha2(Clone)", 3), ("Cutelo", "BalaCanhao(Clone)", 1), ("Bardiche", "GuilhotinaPequena(Clone)", 1),
+			("Machado", "Trovao(Clone)", 1) })
+		{
+			for (int upgraded = 0; upgraded < 2; upgraded++)
+			{
+				Pick(item);
+				GameObject[] before = All(effect);
+				float mana = P.gameUI.manaBar.fillAmount;
+				Do("key Q");
+				Assert.Equal(mana - 5f / 64, P.gameUI.manaBar.fillAmount, 3);
+				Do("wait 1.3");
+				Assert.True(count == All(effect).Except(before).Count(), item + upgraded);
+				Do("wait 2");
+			}
+		}
+	}
+
+	[Fact]
+	public void SkillTwoOfEachUpgradedClassAndTheBuffsThatBlockClassChangeOrHits()
+	{
+		Run(30, 15, AllPacks);
+		foreach (var (item, cast, blocks) in new (string, System.Func<bool>, bool)[] {
+			("Espada", () => Shows("Immunity") && P.transform.localScale.x == 1.5f, true),
+			("Cajado", () => Shows("BuracoNegro"), false), ("Arco", () => P.chuva.isPlaying, true),
+			("Cutelo", () => P.gameUI.labelAmmo.text == "7", false), ("Bardiche", () => Shows("GuilhotinaGrande"), false),
+			("Machado", () => P.iraViking && P.transform.localScale.x == 1.5f, true) })
+		{
+			Again();
+			Pick(item, item);
+			Do("key W", "wait 1.5");
+			Assert.True(cast(), item);
+			int hp = P.hp;
+			Put(R.grade);
+			Do("wait 0.1");
+			Assert.Equal(item == "Espada" ? hp : hp - 1, P.hp);
+			Assert.Equal(blocks, Pick("Garfo") != null);
+		}
+		Again();
+		P.hp = 0;
+		Do("wait 0.5");
+		Assert.True(Pick("Garfo") != null);
+	}
+
+	[Fact]
+	public void SpiritRingBringsManaBackFasterAndFortitudeRingAddsFiveHp()
+	{
+		PlayerPrefs.SetInt("ingots", 8);
+		foreach (var (forge, mana, hp) in new[] { (0, "0.40", "0.60"), (4, "0.60", "0.60"), (5, "0.40", "0.80") })
+		{
+			Run(1, 15, forge == 0 ? new string[0] : Forge(forge));
+			Pick("Espada");
+			string shown = Shown("key Q", "wait 7.5", "show");
+			Assert.Contains("ManaBar: " + mana, shown);
+			Assert.Contains("HpBar: " + hp, shown);
+		}
+	}
+
+	[Fact]
+	public void ArrowsKillSkeletonsWithTwoHitsAndBatsWithOneForTheirCoins()
+	{
+		Run(30, 15);
+		Pick("Arco");
+		foreach (var (enemy, dx, arrows, least, most) in new[] { (R.inimigoMorcego, 12, 1, 1, 2), (R.inimigoEsqueleto, 2, 2, 1, 3),
+			(R.inimigoEsqueletoCarrasco, 2, 2, 1, 3), (R.inimigoEsqueletoMago, 2, 2, 2, 4) })
+		{
+			int coins = Core.coins;
+			GameObject target = Put(enemy, dx);
+			for (int i = 0; i < arrows; i++)
+			{
+				Assert.True(target != null && Core.coins == coins, enemy.name);
+				Do("press Player.Atack", "wait 0.6");
+			}
+			Do("wait 1");
+			Assert.True(target == null, enemy.name);
+			Assert.InRange(Core.coins - coins, least, most);
+		}
+	}
+
+	[Fact]
+	public void TheBlackHoleSucksEveryEnemyInForCoinsForTenSeconds()
+	{
+		Run(30, 15, "buy sorcererpack");
+		Pick("Cajado", "Cajado");
+		Do("key W", "wait 1.5");
+		int coins = Core.coins;
+		GameObject[] enemies = { Put(R.inimigoEsqueleto, 6), Put(R.inimigoEsqueletoCarrasco, 8), Put(R.inimigoEsqueletoMago, 10), Put(R.inimigoMorcego, 11, 3) };
+		Do("wait 0.4");
+		Assert.All(enemies, e => Assert.True(e.transform.localScale.x < 0.5f && (e.transform.position - new Vector3(4, 3, 0)).magnitude < 2, e.name));
+		Do("wait 0.5");
+		Assert.All(enemies, e => Assert.True(e == null));
+		Assert.InRange(Core.coins - coins, 4, 14);
+		Do("wait 9");
+		Assert.False(Shows("BuracoNegro"));
+		GameObject late = Put(R.inimigoEsqueleto, 8);
+		Do("wait 1");
+		Assert.True(late != null && late.transform.localScale.x == 1);
+	}
 }
