@@ -352,7 +352,7 @@ public class PlayerTests : GameTest
 			(R.inimigoEsqueletoCarrasco, 2, 2, 1, 3), (R.inimigoEsqueletoMago, 2, 2, 2, 4) })
 		{
 			int coins = Core.coins;
-			GameObject target = Put(enemy, dx);
+			GameObject target = Put(enemy, dx, enemy == R.inimigoMorcego ? 1 : 0);
 			for (int i = 0; i < arrows; i++)
 			{
 				Assert.True(target != null && Core.coins == coins, enemy.name);

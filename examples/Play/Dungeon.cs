@@ -175,6 +175,7 @@ namespace Play
 			r.inimigoEsqueletoMago = mago;
 
 			var morcego = Enemy("Morcego", prefabs, 1, 1);
+			morcego.GetComponent<BoxCollider2D>().offset = Vector2.zero;
 			morcego.AddComponent<Morcego>();
 			r.inimigoMorcego = morcego;
 		}

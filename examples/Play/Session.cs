@@ -109,8 +109,11 @@ namespace Play
 			}
 			Transform t = go.transform;
 			var renderer = go.GetComponent<Renderer>();
+			var audio = go.GetComponent<AudioSource>();
 			Console.WriteLine(name + ": position " + t.position + " rotation " + t.eulerAngles + " scale " + t.localScale
-				+ (renderer == null ? "" : " colour " + renderer.material.color));
+				+ (renderer == null ? "" : " colour " + renderer.material.color)
+				+ (audio == null ? "" : " sound " + (audio.clip == null ? "none" : audio.clip.name) + (audio.isPlaying ? " playing" : " stopped")
+					+ (audio.mute ? " muted" : "") + (audio.lastOneShot == null ? "" : " last " + audio.lastOneShot.name)));
 		}
 	}
 }

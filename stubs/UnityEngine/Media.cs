@@ -42,9 +42,12 @@ namespace UnityEngine
 		public float volume = 1f;
 		public bool isPlaying { get; private set; }
 
+		/// <summary>Stand-in state, for the start to show: the clip of the last PlayOneShot.</summary>
+		public AudioClip lastOneShot { get; private set; }
+
 		public void Play() { isPlaying = true; }
 		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip oneShot) { }
+		public void PlayOneShot(AudioClip oneShot) { lastOneShot = oneShot; }
 	}
 
 	public class Texture : Object
