@@ -11,7 +11,7 @@ namespace UnityEngine
 		const BindingFlags Fields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
 		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		public static Object Clone(Object original, Tuple<Vector3, Quaternion> pose)
+		public static Object Clone(Object original, Vector3 position, Quaternion rotation)
 		{
 			GameObject root = original as GameObject ?? (original as Component)?.gameObject;
 			var map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
@@ -43,8 +43,8 @@ namespace UnityEngine
 					}
 				}
 				Transform t = ((GameObject)map[root]).transform;
-				t.position = pose != null ? pose.Item1 : root.transform.position;
-				t.rotation = pose != null ? pose.Item2 : root.transform.rotation;
+				t.position = position;
+				t.rotation = rotation;
 				foreach (var pair in pairs) CopyFields(pair.Key, pair.Value, map);
 			}
 			finally

@@ -314,7 +314,7 @@ namespace UnityEngine
 
 		static void StopCoroutines(MonoBehaviour b)
 		{
-			foreach (Coroutine c in coroutines) if (c.owner == b || ReferenceEquals(c.owner, b)) c.done = true;
+			foreach (Coroutine c in coroutines) if (ReferenceEquals(c.owner, b)) c.done = true;
 		}
 
 		// ---- destruction ----

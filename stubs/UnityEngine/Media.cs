@@ -8,11 +8,10 @@ namespace UnityEngine
 	{
 		public Color startColor = Color.white;
 		public bool isPlaying { get; private set; }
-		public int particleCount { get; private set; }
 
 		public void Play(bool withChildren = true) { Each(withChildren, p => p.isPlaying = true); }
 		public void Stop(bool withChildren = true) { Each(withChildren, p => p.isPlaying = false); }
-		public void Emit(int count) { particleCount += count; }
+		public void Emit(int count) { }
 
 		void Each(bool withChildren, System.Action<ParticleSystem> action)
 		{
@@ -77,7 +76,6 @@ namespace UnityEngine
 
 		public Color GetColor(string property) { return colors.TryGetValue(property, out Color c) ? c : Color.white; }
 		public void SetColor(string property, Color value) { colors[property] = value; }
-		public Texture GetTexture(string property) { return textures.TryGetValue(property, out Texture t) ? t : null; }
 		public void SetTexture(string property, Texture value) { textures[property] = value; }
 	}
 

@@ -32,14 +32,10 @@ namespace UnityEngine
 
 		public override string ToString() { return name + " (" + GetType().Name + ")"; }
 
-		public static Object Instantiate(Object original) { return Cloner.Clone(original, null); }
-
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
 		{
-			return Cloner.Clone(original, Tuple.Create(position, rotation));
+			return Cloner.Clone(original, position, rotation);
 		}
-
-		public static T Instantiate<T>(T original) where T : Object { return (T)Cloner.Clone(original, null); }
 
 		/// <summary>Every component of the type on an active object, in the order they were made.</summary>
 		public static T[] FindObjectsOfType<T>() where T : Component
@@ -175,7 +171,7 @@ namespace UnityEngine
 		public void Invoke(string methodName, float time) { Host.invokes.Add(new Host.Pending(Time.time + time, this, methodName)); }
 	}
 
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		Transform parentTransform;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -209,8 +205,6 @@ namespace UnityEngine
 		}
 
 		public Transform root { get { return parentTransform == null ? this : parentTransform.root; } }
-		public int childCount { get { return children.Count; } }
-		public Transform GetChild(int index) { return children[index]; }
 
 		/// <summary>Setting the parent keeps the world position, rotation and scale.</summary>
 		public Transform parent
@@ -265,8 +259,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
 	[AttributeUsage(AttributeTargets.Field)]
