@@ -267,6 +267,9 @@ namespace Play
 			hudStart.winAngelWing = Button("WinAngelWing", start.transform, "Watch a video: win an Angel Wing", false).gameObject;
 			hudStart.winHealthPotion = Button("WinHealthPotion", start.transform, "Watch a video: win two Health Potions", false).gameObject;
 			hudStart.win100coins = Button("Win100Coins", start.transform, "Watch a video: win 100 coins", false).gameObject;
+			buttons["HudStart.WinAngelWingClicked"] = new[] { hudStart.winAngelWing };
+			buttons["HudStart.WinHpPotionClicked"] = new[] { hudStart.winHealthPotion };
+			buttons["HudStart.Win100CoinsClicked"] = new[] { hudStart.win100coins };
 
 			var end = Panel("HudEnd", canvas, "Game over");
 			var hudEnd = end.AddComponent<HUDEnd>();

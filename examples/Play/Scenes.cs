@@ -14,6 +14,9 @@ namespace Play
 		/// <summary>Toggles and the method that their change calls, for the press command.</summary>
 		internal static readonly Dictionary<string, Toggle> toggles = new Dictionary<string, Toggle>();
 
+		/// <summary>Buttons that a script hides and shows, and the method that they call.</summary>
+		internal static readonly Dictionary<string, GameObject[]> buttons = new Dictionary<string, GameObject[]>();
+
 		public static void Register()
 		{
 			Host.RegisterScene("loader", Loader);
@@ -142,6 +145,8 @@ namespace Play
 			forge.buttomEquip = Button("ButtonEquip", panel.transform, "Equip", false).gameObject;
 			forge.equipped = Button("Equipped", panel.transform, "Equipped", false).gameObject;
 			forge.buttomPayWithIngot = Button("ButtonPay", panel.transform, "Pay", false).gameObject;
+			buttons["PanelForge.PressedForge"] = new[] { forge.buttomIngot, forge.buttomPayWithIngot };
+			buttons["PanelForge.PressedEquip"] = new[] { forge.buttomEquip };
 			forge.items = new PanelForge.itemInfo[forgeTexts.Length];
 			for (int i = 0; i < forge.items.Length; i++)
 			{

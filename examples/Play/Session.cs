@@ -66,6 +66,11 @@ namespace Play
 				Console.WriteLine("nothing to press: " + target);
 				return;
 			}
+			if (Scenes.buttons.TryGetValue(target, out GameObject[] wired) && !Array.Exists(wired, b => b.activeInHierarchy))
+			{
+				Console.WriteLine("the button is hidden: " + target);
+				return;
+			}
 			object[] arguments = null;
 			if (method.GetParameters().Length == 1)
 			{
