@@ -140,7 +140,7 @@ namespace Play
 
 			var grade = Obj("Grade", prefabs);
 			grade.AddComponent<Grade>();
-			Box(grade, 0.5f, 3, 0, 1.5f);
+			Box(grade, 0.5f, 1.5f, 0, 0.75f);
 			r.grade = grade;
 
 			var esqueleto = Enemy("Esqueleto", prefabs, 1, 2);
