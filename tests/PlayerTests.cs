@@ -5,9 +5,8 @@ using UnityEngine.Advertisements;
 using Xunit;
 
 /// <summary>The run in the dungeon (jobs 16-23) and the rules under it.</summary>
-public class PlayerTests : GameTest
+public class PlayerTests : DungeonTest
 {
-	static Player P { get { return Object.FindObjectsOfType<Player>()[0]; } }
 	static Recursos R { get { return Recursos.Instancia; } }
 	static readonly string[] AllPacks = { "buy warriorpack", "buy sorcererpack", "buy archerpack", "buy piratepack", "buy headsmanpack", "buy vikingpack" };
 
@@ -15,8 +14,7 @@ public class PlayerTests : GameTest
 	/// Seed 15 brings no pickup to the hero in the first 34 s, so classes stay as the test makes them.</summary>
 	void Run(int level = 1, int seed = 15, params string[] menu)
 	{
-		PlayerPrefs.SetInt("initialLevel", level);
-		PlayerPrefs.Save();
+		Save("initialLevel", level);
 		Boot(seed: seed);
 		foreach (string m in menu)
 			if (m.StartsWith("buy ")) OpenIAB.testPaidPurchase(m.Substring(4));
@@ -41,11 +39,11 @@ public class PlayerTests : GameTest
 	/// <summary>The game's own prefab placed dx from the hero; a bat is wired as Gameplay wires its bats.</summary>
 	static GameObject Put(GameObject prefab, float dx = 0, float y = 0)
 	{
-		var go = (GameObject)Object.Instantiate(prefab, new Vector3(P.transform.position.x + dx, y, 0), Quaternion.identity);
+		var go = (GameObject)Object.Instantiate(prefab, new Vector3(Hero.transform.position.x + dx, y, 0), Quaternion.identity);
 		var bat = go.GetComponent<Morcego>();
 		if (bat != null)
 		{
-			bat.player = P;
+			bat.player = Hero;
 			bat.gameplay = Gameplay.Instancia;
 		}
 		return go;
@@ -109,9 +107,9 @@ public class PlayerTests : GameTest
 	public void JumpsFromTheGroundAndOnceMoreInTheAir()
 	{
 		Run();
-		Rigidbody2D body = P._rigidbody2D;
+		Rigidbody2D body = Hero._rigidbody2D;
 		Do("key Jump", "wait 0.3");
-		float y = P.transform.position.y;
+		float y = Hero.transform.position.y;
 		Assert.True(y > 1, "y " + y);
 		Do("key Jump", "wait 0.05");
 		Assert.True(body.velocity.y > 9, "v " + body.velocity.y);
@@ -175,14 +173,14 @@ public class PlayerTests : GameTest
 		shown = Shown("show");
 		Assert.Contains("Face: 1.00 sorcererface", shown);
 		Assert.Contains("Level: 3", shown);
-		Assert.Equal(7, P.hp);
+		Assert.Equal(7, Hero.hp);
 		Assert.Contains("ManaBar: 0.29", Shown("key Q", "wait 1.5", "show"));
 		Pick("Garfo");
 		shown = Shown("show");
 		Assert.Contains("Face: 1.00 peasantface", shown);
 		Assert.Contains("Level: 4", shown);
 		Assert.Contains("ManaBar: 0.38", shown);
-		Assert.Equal(8, P.hp);
+		Assert.Equal(8, Hero.hp);
 	}
 
 	[Fact]
@@ -225,13 +223,13 @@ public class PlayerTests : GameTest
 		Run(30, 15, "buy sorcererpack");
 		foreach (GameObject enemy in new[] { R.inimigoEsqueleto, R.inimigoEsqueletoCarrasco, R.inimigoEsqueletoMago, R.inimigoMorcego, R.grade })
 		{
-			int hp = P.hp;
+			int hp = Hero.hp;
 			Put(enemy, -0.5f);
 			Do("wait 0.1");
-			Assert.Equal(hp - 1, P.hp);
+			Assert.Equal(hp - 1, Hero.hp);
 		}
 		Do("wait 1");
-		Assert.Equal(28, P.hp);
+		Assert.Equal(28, Hero.hp);
 		GameObject skeleton = Put(R.inimigoEsqueleto, 2);
 		Do("press Player.Atack", "wait 0.1");
 		Assert.InRange(Core.coins, 1, 3);
@@ -293,9 +291,9 @@ public class PlayerTests : GameTest
 			{
 				Pick(item);
 				GameObject[] before = All(effect);
-				float mana = P.gameUI.manaBar.fillAmount;
+				float mana = Hero.gameUI.manaBar.fillAmount;
 				Do("key Q");
-				Assert.Equal(mana - 5f / 64, P.gameUI.manaBar.fillAmount, 3);
+				Assert.Equal(mana - 5f / 64, Hero.gameUI.manaBar.fillAmount, 3);
 				Do("wait 1.3");
 				Assert.True(count == All(effect).Except(before).Count(), item + upgraded);
 				Do("wait 2");
@@ -308,23 +306,23 @@ public class PlayerTests : GameTest
 	{
 		Run(30, 15, AllPacks);
 		foreach (var (item, cast, blocks) in new (string, System.Func<bool>, bool)[] {
-			("Espada", () => Shows("Immunity") && P.transform.localScale.x == 1.5f, true),
-			("Cajado", () => Shows("BuracoNegro"), false), ("Arco", () => P.chuva.isPlaying, true),
-			("Cutelo", () => P.gameUI.labelAmmo.text == "7", false), ("Bardiche", () => Shows("GuilhotinaGrande"), false),
-			("Machado", () => P.iraViking && P.transform.localScale.x == 1.5f, true) })
+			("Espada", () => Shows("Immunity") && Hero.transform.localScale.x == 1.5f, true),
+			("Cajado", () => Shows("BuracoNegro"), false), ("Arco", () => Hero.chuva.isPlaying, true),
+			("Cutelo", () => Hero.gameUI.labelAmmo.text == "7", false), ("Bardiche", () => Shows("GuilhotinaGrande"), false),
+			("Machado", () => Hero.iraViking && Hero.transform.localScale.x == 1.5f, true) })
 		{
 			Again();
 			Pick(item, item);
 			Do("key W", "wait 1.5");
 			Assert.True(cast(), item);
-			int hp = P.hp;
+			int hp = Hero.hp;
 			Put(R.grade);
 			Do("wait 0.1");
-			Assert.Equal(item == "Espada" ? hp : hp - 1, P.hp);
+			Assert.Equal(item == "Espada" ? hp : hp - 1, Hero.hp);
 			Assert.Equal(blocks, Pick("Garfo") != null);
 		}
 		Again();
-		P.hp = 0;
+		Hero.hp = 0;
 		Do("wait 0.5");
 		Assert.True(Pick("Garfo") != null);
 	}
