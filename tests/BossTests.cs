@@ -10,12 +10,6 @@ public abstract class DungeonTest : GameTest
 	protected static Gameplay Game { get { return Gameplay.Instancia; } }
 	protected static string Music { get { return GameObject.Find("Music").GetComponent<AudioSource>().clip.name; } }
 
-	protected static void Save(string key, int value)
-	{
-		PlayerPrefs.SetInt(key, value);
-		PlayerPrefs.Save();
-	}
-
 	protected void StartRun(int seed = 2)
 	{
 		Do("seed " + seed, "press HUDMainMenu.PressedPlay", "wait 4", "press Player.StartGame");

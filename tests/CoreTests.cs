@@ -7,10 +7,9 @@ public class CoreTests : GameTest
 	[Fact]
 	public void LevelBelowOneIsRaisedInMemoryOnlyAndFlagsOtherThanOneReadAsOff()
 	{
-		PlayerPrefs.SetInt("initialLevel", 0);
-		PlayerPrefs.SetInt("LuckyAmuletOfSword", 2);
-		PlayerPrefs.SetInt("audioOn", 2);
-		PlayerPrefs.Save();
+		Save("initialLevel", 0);
+		Save("LuckyAmuletOfSword", 2);
+		Save("audioOn", 2);
 		Boot();
 		Assert.Equal(1, Core.initialLevel);
 		Assert.False(Core.LuckyAmuletOfSword || Core.audioOn);
@@ -37,8 +36,7 @@ public class CoreTests : GameTest
 	[Fact]
 	public void CoinsIngotsPotionsAndWingsAreSavedAtOnceUnlessCoinsAreAddedWithoutSaving()
 	{
-		PlayerPrefs.SetInt("coins", 100);
-		PlayerPrefs.Save();
+		Save("coins", 100);
 		Boot();
 		Core.AddMoedas(7, false);
 		Core.AddIngot(2);
@@ -56,9 +54,8 @@ public class CoreTests : GameTest
 	[Fact]
 	public void ForgeTakesExactlyItsCostsAndEquipsBySlotName()
 	{
-		PlayerPrefs.SetInt("coins", 1000);
-		PlayerPrefs.SetInt("ingots", 6);
-		PlayerPrefs.Save();
+		Save("coins", 1000);
+		Save("ingots", 6);
 		Boot();
 		Do("press HUDMainMenu.PressedForge", "press PanelForge.PreviousItem", "press PanelForge.PreviousItem", "press PanelForge.PreviousItem", "press PanelForge.PreviousItem", "press PanelForge.PressedForge");
 		Do("press PanelForge.NextItem", "press PanelForge.NextItem", "press PanelForge.NextItem", "press PanelForge.NextItem", "press PanelForge.PressedForge");

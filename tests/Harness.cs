@@ -50,6 +50,13 @@ public abstract class GameTest : IDisposable
 
 	protected static GameCore Core { get { return GameCore.Instancia; } }
 
+	/// <summary>Saved progress, as a returning player has it.</summary>
+	protected static void Save(string key, int value)
+	{
+		PlayerPrefs.SetInt(key, value);
+		PlayerPrefs.Save();
+	}
+
 	public void Dispose()
 	{
 		Console.SetOut(console);

@@ -20,8 +20,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ForgeShowsTheLastItemEquippedAndFreesItWhenAnotherAmuletIsEquipped()
 	{
-		PlayerPrefs.SetInt("ingots", 6);
-		PlayerPrefs.Save();
+		Save("ingots", 6);
 		Boot();
 		Do("press HUDMainMenu.PressedForge", "press PanelForge.NextItem", "press PanelForge.PressedForge");
 		Do("press PanelForge.PreviousItem", "press PanelForge.PreviousItem", "press PanelForge.PressedForge", "press PanelForge.PressedEquip");
@@ -54,8 +53,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void SavedProgressIsReadBackByTheNextStart()
 	{
-		PlayerPrefs.SetInt("ingots", 7);
-		PlayerPrefs.Save();
+		Save("ingots", 7);
 		Boot();
 		Do("press HUDMainMenu.PressedTreasure", "seed 1", "press HUDMainMenu.PressedTreasureChest Chest", "wait 1.2", "press AudioControl.toggleAudioMute");
 		Do("press HUDMainMenu.PressedForge", "press PanelForge.NextItem", "press PanelForge.PressedForge", "press PanelForge.PressedEquip");
@@ -179,8 +177,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ForgeMelts1000CoinsIntoAnIngot()
 	{
-		PlayerPrefs.SetInt("coins", 1500);
-		PlayerPrefs.Save();
+		Save("coins", 1500);
 		Boot();
 		string shown = Shown("press HUDMainMenu.PressedForge", "press PanelForge.PressedForge", "show");
 		Assert.Contains("ForgeCoins: 500\nForgeIngots: 1", shown);
@@ -193,8 +190,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ForgeCraftsARingForItsIngotPrice()
 	{
-		PlayerPrefs.SetInt("ingots", 5);
-		PlayerPrefs.Save();
+		Save("ingots", 5);
 		Boot();
 		Do("press HUDMainMenu.PressedForge");
 		Assert.Equal("ItemName: Master Ring | IngotCost: 6 | ButtonPay: Pay", Forge("PreviousItem", "PreviousItem", "PreviousItem", "PreviousItem", "PressedForge"));
@@ -208,8 +204,7 @@ public class MenuTests : GameTest
 	[Fact]
 	public void ForgeEquipsAnAmuletAndARingAndShowsThemEquippedWhenOpenedAgain()
 	{
-		PlayerPrefs.SetInt("ingots", 7);
-		PlayerPrefs.Save();
+		Save("ingots", 7);
 		Boot();
 		Do("press HUDMainMenu.PressedForge");
 		Assert.Equal("ItemName: Lucky Amulet Of Sword | IngotCost: 3 | Equipped: Equipped", Forge("NextItem", "PressedForge", "PressedEquip"));

@@ -14,8 +14,7 @@ public class RunTests : DungeonTest
 	[Fact]
 	public void AShorterRunLaterInTheSameLaunchKeepsTheDistanceRecord()
 	{
-		PlayerPrefs.SetInt("initialLevel", 30);
-		PlayerPrefs.Save();
+		Save("initialLevel", 30);
 		Boot();
 		Assert.Contains("DistanceRecord: New distance record:\\n20m", RunAndDie(20.5f));
 		Do("press Gameplay.BackToMenu", "wait 1");

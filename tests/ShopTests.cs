@@ -6,8 +6,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void HealthPotionCosts50SavedCoins()
 	{
-		PlayerPrefs.SetInt("coins", 120);
-		PlayerPrefs.Save();
+		Save("coins", 120);
 		Boot();
 		string shown = Shown("press HUDMainMenu.PressedShop", "press HUDShop.buyHpPotion", "show");
 		Assert.Contains("ShopCoins: 70", shown);
@@ -20,9 +19,8 @@ public class ShopTests : GameTest
 	[Fact]
 	public void ManaPotionCosts50AndAtMostFiveAreStored()
 	{
-		PlayerPrefs.SetInt("coins", 120);
-		PlayerPrefs.SetInt("manaPotion", 4);
-		PlayerPrefs.Save();
+		Save("coins", 120);
+		Save("manaPotion", 4);
 		Boot();
 		string shown = Shown("press HUDMainMenu.PressedShop", "press HUDShop.buyManaPotion", "show");
 		Assert.Contains("ShopCoins: 70\nShopHpPotions: 0\nShopManaPotions: 5", shown);
@@ -36,8 +34,7 @@ public class ShopTests : GameTest
 	[Fact]
 	public void AngelWingCosts300SavedCoins()
 	{
-		PlayerPrefs.SetInt("coins", 300);
-		PlayerPrefs.Save();
+		Save("coins", 300);
 		Boot();
 		string shown = Shown("press HUDMainMenu.PressedShop", "press HUDShop.buyAngelWing", "show");
 		Assert.Contains("ShopCoins: 0", shown);
@@ -51,9 +48,8 @@ public class ShopTests : GameTest
 	[Fact]
 	public void ShopRefusesASixthHealthPotionAndWhatTheCoinsDoNotCover()
 	{
-		PlayerPrefs.SetInt("coins", 49);
-		PlayerPrefs.SetInt("hpPotion", 5);
-		PlayerPrefs.Save();
+		Save("coins", 49);
+		Save("hpPotion", 5);
 		Boot();
 		Do("press HUDMainMenu.PressedShop");
 		Assert.Contains("PopUpText: you may not store over\\n\\n5 health potions", Shown("press HUDShop.buyHpPotion", "show"));
