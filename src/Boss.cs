@@ -86,6 +86,7 @@ public class Boss : MonoBehaviour
             perso.Hit(this.transform.position);
         }
         yield return new WaitForSeconds(0.5f);
+        if (estado == Estado.morreu) yield break;
         estado = Estado.voltando;
         // Next attack comes 6 seconds later; voltando moves the boss back first.
         atackTime = Time.time + 6f;
@@ -97,6 +98,7 @@ public class Boss : MonoBehaviour
         anim.Stop();
         anim.CrossFade("ataque_boss_4");
         yield return new WaitForSeconds(0.5f);
+        if (estado == Estado.morreu) yield break;
         Instantiate(magiaBoss, new Vector3(6f, 2f, 0f), Quaternion.identity);
         Recursos.Instancia.audioSource.PlayOneShot(Recursos.Instancia.audioFantasminha);
         estado = Estado.esperando;

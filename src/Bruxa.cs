@@ -110,9 +110,10 @@ public class Bruxa : MonoBehaviour
 		estado = Estado.atacando;
 		anim.CrossFade ("arremessandoCranio");
 		yield return new WaitForSeconds (0.5f);
-		Instantiate (cranioPerto, new Vector3 (6f, 2f, 0f), Quaternion.identity);
 		cranio.SetActive (false);
 		particulaCaveira.gameObject.SetActive (false);
+		if (estado == Estado.morreu) yield break;
+		Instantiate (cranioPerto, new Vector3 (6f, 2f, 0f), Quaternion.identity);
 		estado = Estado.esperando;
 		// Next attack can start 6 seconds after the skull is thrown.
 		atackTime = Time.time + 6;
@@ -123,9 +124,10 @@ public class Bruxa : MonoBehaviour
 		estado = Estado.atacando;
 		anim.CrossFade ("arremessandoCranio");
 		yield return new WaitForSeconds (.5f);
-		Instantiate (cranioLonge, new Vector3 (6f, 2f, 0f), Quaternion.identity);
 		cranio.SetActive (false);
 		particulaCaveira.gameObject.SetActive (false);
+		if (estado == Estado.morreu) yield break;
+		Instantiate (cranioLonge, new Vector3 (6f, 2f, 0f), Quaternion.identity);
 		estado = Estado.esperando;
 		atackTime = Time.time + 6;
 	}
@@ -136,6 +138,7 @@ public class Bruxa : MonoBehaviour
 		anim.CrossFade ("bruxaVarinha");
 
 		yield return new WaitForSeconds (1.4f);
+		if (estado == Estado.morreu) yield break;
 
 		// Lightning spawns at world x 0 at the boss's current height, which preparaVarinha has
 		// just shifted.
@@ -146,6 +149,7 @@ public class Bruxa : MonoBehaviour
 		
 		varinha.SetActive (false);
 		particulaVarinha.gameObject.SetActive (false);
+		if (estado == Estado.morreu) yield break;
 
 		// Restarts the lerp clock from the current spot back to oldPos; Update's voltando branch
 		// uses these values.

@@ -115,6 +115,48 @@ public class BossTests : DungeonTest
 	}
 
 	[Fact]
+	public void ABossKilledDuringAnAttackDiesOnceAndItsAttackGoesNoFurther()
+	{
+		Save("initialLevel", 15);
+		foreach (int seed in new[] { 2, 1 })
+		{
+			Boot(seed: seed);
+			StartRun(seed);
+			Until(() => Game.bossAtivo);
+			bool reaper = Game.bossSelected == Gameplay.BossType.reaper;
+			Assert.Equal(seed == 2, reaper);
+			MonoBehaviour boss = reaper ? Game.boss : Game.bruxa;
+			if (reaper) Until(() => Game.boss.estado == Boss.Estado.atacando && Game.boss.transform.position.x > 0); // its spell
+			else
+			{
+				Until(() => Game.bruxa.estado == Bruxa.Estado.esperando);
+				Do("seed 79190"); // her first attack: the wand
+				Until(() => Game.bruxa.estado == Bruxa.Estado.atacando && Game.bruxa.varinha.activeSelf);
+				Play(0.5f);
+			}
+			var weapon = new GameObject("Weapon") { tag = "SkillCanhao" };
+			weapon.SetActive(false);
+			var collider = weapon.AddComponent<BoxCollider2D>();
+			boss.SendMessage("OnTriggerEnter2D", collider);
+			boss.SendMessage("OnTriggerEnter2D", collider);
+			for (int i = 0; i < 20; i++)
+			{
+				Play(0.1f);
+				Assert.Empty(Object.FindObjectsOfType<MagiaBoss>());
+				Assert.Empty(Object.FindObjectsOfType<RaioBruxa>());
+			}
+			Assert.Equal(1, Game.bossKilled);
+			Assert.False(boss.gameObject.activeSelf);
+			boss.gameObject.SetActive(true); // as Gameplay brings the next one
+			boss.SendMessage("Reset");
+			weapon.tag = "AtkArco";
+			boss.SendMessage("OnTriggerEnter2D", collider);
+			float hp = reaper ? 56 : 70;
+			Assert.Equal((hp - Hero.nivel) / hp, Object.FindObjectsOfType<GameUI>()[0].bossHP.fillAmount, 3);
+		}
+	}
+
+	[Fact]
 	public void EachKillMakesTheNextReaper1_4TimesTougherAndItsCoinsAreSavedWhenTheHeroDies()
 	{
 		Save("initialLevel", 45);
