@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -58,15 +57,11 @@ public class BossTests : DungeonTest
 		Assert.Equal(Gameplay.BossType.reaper, Game.bossSelected);
 		Assert.Equal("musicaReaper", Music);
 		Assert.Contains("BossLevel: Boss Level 1", Shown("show"));
-		var states = new HashSet<Boss.Estado>();
-		for (int i = 0; i < 120; i++)
-		{
-			Play(0.1f);
-			states.Add(Game.boss.estado);
-		}
-		Assert.Contains(Boss.Estado.atacando, states);
+		Object.Instantiate(Recursos.Instancia.itemEspada, Hero.transform.position, Quaternion.identity);
+		Play(0.1f); // a Warrior now
+		Until(() => Game.boss.estado == Boss.Estado.atacando && Game.boss.transform.position.x <= 0); // its strike
 		int coins = Core.coins;
-		Object.Instantiate(Hero.magia, Game.boss.transform.position, Quaternion.identity);
+		Do("press Player.Atack");
 		Play(1.5f);
 		Assert.Equal(1, Game.bossKilled);
 		Assert.InRange(Core.coins - coins, 5, 9);

@@ -402,7 +402,7 @@ namespace Play
 			var boss = go.AddComponent<Boss>();
 			Body(go, true);
 			var hitbox = Obj("BossHitbox", go.transform, tag: "Inimigo");
-			boss.col2D = Box(hitbox, 2, 3, 0, 1.5f);
+			boss.col2D = Box(hitbox, 4, 3, 0, 1.5f); // at its strike point (x 0) the hero's melee reaches it
 			hitbox.AddComponent<ParticleCollision>().pai = go;
 			boss.anim = Clips(go, "voou1", 1f, "voou2", 1f, "voou3", 1f, "ataque_boss_1", 0.8f, "ataque_boss_4", 0.8f,
 				"morrendo", 1f, "vaiembora", 0.875f);
