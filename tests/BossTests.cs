@@ -34,6 +34,24 @@ public abstract class DungeonTest : GameTest
 		return Time.time;
 	}
 
+	/// <summary>Plays a run (initialLevel saved) until the boss that the seed brings comes: 2 the reaper, 1 the witch.</summary>
+	protected MonoBehaviour MeetBoss(int seed)
+	{
+		Boot(seed: seed);
+		StartRun(seed);
+		Until(() => Game.bossAtivo);
+		Assert.Equal(seed == 2 ? Gameplay.BossType.reaper : Gameplay.BossType.witch, Game.bossSelected);
+		return seed == 2 ? (MonoBehaviour)Game.boss : Game.bruxa;
+	}
+
+	/// <summary>A weapon's collider with that tag, kept out of the physics: tests hand it to a boss.</summary>
+	protected static BoxCollider2D Weapon(string tag)
+	{
+		var weapon = new GameObject("Weapon") { tag = tag };
+		weapon.SetActive(false);
+		return weapon.AddComponent<BoxCollider2D>();
+	}
+
 	/// <summary>The hero dies; the end screen shows.</summary>
 	protected string Die()
 	{
@@ -85,23 +103,17 @@ public class BossTests : DungeonTest
 		Save("initialLevel", 15);
 		foreach (int seed in new[] { 2, 1 })
 		{
-			Boot(seed: seed);
-			StartRun(seed);
-			Until(() => Game.bossAtivo);
-			bool reaper = Game.bossSelected == Gameplay.BossType.reaper;
-			Assert.Equal(seed == 2, reaper);
-			MonoBehaviour boss = reaper ? Game.boss : Game.bruxa;
+			MonoBehaviour boss = MeetBoss(seed);
+			bool reaper = seed == 2;
 			Image bar = Object.FindObjectsOfType<GameUI>()[0].bossHP;
 			float hpMax = reaper ? 40 : 50;
-			var weapon = new GameObject("Weapon");
-			weapon.SetActive(false);
-			var collider = weapon.AddComponent<BoxCollider2D>();
+			var collider = Weapon("Untagged");
 			foreach (var (tag, damage, particle) in table)
 			{
 				boss.SendMessage("Reset");
-				weapon.tag = tag;
+				collider.tag = tag;
 				Do("seed " + (damage == 999 ? 14 : 1)); // the guillotine's roll: 4 kills at once, 25 does not
-				if (particle) (reaper ? Game.boss.col2D : Game.bruxa.col2D).SendMessage("OnParticleCollision", weapon);
+				if (particle) (reaper ? Game.boss.col2D : Game.bruxa.col2D).SendMessage("OnParticleCollision", collider.gameObject);
 				else boss.SendMessage("OnTriggerEnter2D", collider);
 				int dealt = damage == 0 ? 0 : damage + Hero.nivel - 1;
 				Assert.Equal(System.Math.Max(0, hpMax - dealt) / hpMax, bar.fillAmount, 3);
@@ -115,12 +127,8 @@ public class BossTests : DungeonTest
 		Save("initialLevel", 15);
 		foreach (int seed in new[] { 2, 1 })
 		{
-			Boot(seed: seed);
-			StartRun(seed);
-			Until(() => Game.bossAtivo);
-			bool reaper = Game.bossSelected == Gameplay.BossType.reaper;
-			Assert.Equal(seed == 2, reaper);
-			MonoBehaviour boss = reaper ? Game.boss : Game.bruxa;
+			MonoBehaviour boss = MeetBoss(seed);
+			bool reaper = seed == 2;
 			if (reaper) Until(() => Game.boss.estado == Boss.Estado.atacando && Game.boss.transform.position.x > 0); // its spell
 			else
 			{
@@ -129,9 +137,7 @@ public class BossTests : DungeonTest
 				Until(() => Game.bruxa.estado == Bruxa.Estado.atacando && Game.bruxa.varinha.activeSelf);
 				Play(0.5f);
 			}
-			var weapon = new GameObject("Weapon") { tag = "SkillCanhao" };
-			weapon.SetActive(false);
-			var collider = weapon.AddComponent<BoxCollider2D>();
+			var collider = Weapon("SkillCanhao");
 			boss.SendMessage("OnTriggerEnter2D", collider);
 			boss.SendMessage("OnTriggerEnter2D", collider);
 			for (int i = 0; i < 20; i++)
@@ -144,7 +150,7 @@ public class BossTests : DungeonTest
 			Assert.False(boss.gameObject.activeSelf);
 			boss.gameObject.SetActive(true); // as Gameplay brings the next one
 			boss.SendMessage("Reset");
-			weapon.tag = "AtkArco";
+			collider.tag = "AtkArco";
 			boss.SendMessage("OnTriggerEnter2D", collider);
 			float hp = reaper ? 56 : 70;
 			Assert.Equal((hp - Hero.nivel) / hp, Object.FindObjectsOfType<GameUI>()[0].bossHP.fillAmount, 3);
@@ -157,9 +163,7 @@ public class BossTests : DungeonTest
 		Save("initialLevel", 45);
 		Boot();
 		StartRun();
-		var arrow = new GameObject("Arrow") { tag = "AtkArco" };
-		arrow.SetActive(false);
-		var collider = arrow.AddComponent<BoxCollider2D>();
+		var collider = Weapon("AtkArco");
 		Image bar = Object.FindObjectsOfType<GameUI>()[0].bossHP;
 		int coins = 0;
 		foreach (float hp in new[] { 40f, 56, 79 })
