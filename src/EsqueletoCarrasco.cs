@@ -43,7 +43,7 @@ public class EsqueletoCarrasco : MonoBehaviour {
 
 		// Only one branch runs per frame, in this order. The last branch clears the attack once
 		// the cooldown has passed.
-		if(transform.position.x < 9 && !col2D.enabled)
+		if(transform.position.x < 9 && !col2D.enabled && !morreu)
 		{
 			col2D.enabled = true;
 		}

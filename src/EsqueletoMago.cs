@@ -56,7 +56,7 @@ public class EsqueletoMago : MonoBehaviour {
         // Branch order matters: on the frame the collider turns on nothing else runs, so the spell
         // is cast one frame later at the earliest. The sucked branch comes before the cast, so a
         // mage being sucked in never casts.
-        if(transform.position.x < 9 && !col2D.enabled)
+        if(transform.position.x < 9 && !col2D.enabled && !morreu)
         {
             col2D.enabled = true;
         }
@@ -68,7 +68,7 @@ public class EsqueletoMago : MonoBehaviour {
             transform.position = Vector3.Lerp(oldPos, buracoPos, t);
             transform.localScale = Vector3.Lerp(Vector3.one, Vector3.zero, t);
         }
-        else if (transform.position.x < 9 && !castedSpell)
+        else if (transform.position.x < 9 && !castedSpell && !morreu)
         {
             castedSpell = true;
             StartCoroutine (Ataque());
@@ -90,6 +90,7 @@ public class EsqueletoMago : MonoBehaviour {
         anim.Play("ataqueMagoB");
         // Delay lets the cast animation wind up before the spell spawns at a fixed spot.
         yield return new WaitForSeconds(0.25f);
+        if (morreu) yield break;
         GameObject go = Instantiate(magiaBoss, new Vector3(7, 1, 0), Quaternion.identity) as GameObject;
         go.SetActive(true);
         Recursos.Instancia.audioSource.PlayOneShot(Recursos.Instancia.audioBossAtk2);

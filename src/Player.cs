@@ -1081,7 +1081,7 @@ Debug.Log ("entrou");
 	void OnTriggerEnter2D(Collider2D other)
 	{	
 		// Touching the floor trigger while not grounded counts as falling out of the level.
-		if (other.tag == "floor" && !grounded) {
+		if (other.tag == "floor" && !grounded && !morreu) {
 			StartCoroutine(Morrer());	  
 		}
 		// Each weapon pickup works the same way: with another class it switches to that base

@@ -234,6 +234,12 @@ public class PlayerTests : DungeonTest
 		Do("press Player.Atack", "wait 0.1");
 		Assert.InRange(Core.coins, 1, 3);
 		Assert.Contains("Coins: " + Core.coins, Shown("show"));
+		Do("wait 1");
+		int hpBefore = Hero.hp;
+		GameObject mage = Put(R.inimigoEsqueletoMago, 2); // killed before its cast: no spell comes
+		Do("press Player.Atack", "wait 2");
+		Assert.True(mage == null);
+		Assert.Equal(hpBefore, Hero.hp);
 		Pick("Cajado", "Cajado");
 		Do("key W", "wait 1.5");
 		int coins = Core.coins;
