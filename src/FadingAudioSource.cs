@@ -83,6 +83,9 @@ public class FadingAudioSource : MonoBehaviour {
 	private void FadeToNextClip () {
 		audioSource.clip = nextClip;
 		audioSource.loop = nextClipLoop;
+		if (audioSource.volume > nextClipVolume) {
+			audioSource.volume = nextClipVolume;
+		}
 		fadeState = FadeState.FadingIn;
 		if (audioSource.enabled) {
 			audioSource.Play();			

@@ -50,7 +50,7 @@ public class Gameplay : MonoBehaviour {
 
 	public BossType 		bossSelected;
 
-	private float 			timeScaleBKP;
+	private float 			timeScaleBKP			= 1.0f;
 
 	public enum BossType
 	{

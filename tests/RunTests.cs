@@ -135,7 +135,9 @@ public class RunTests : DungeonTest
 		Play(2);
 		Assert.InRange(Game.distancia, 1.9f, 2.1f);
 		Die();
-		Assert.Contains("scene: mainMenu", Shown("press Gameplay.BackToMenu", "wait 0.5", "show"));
+		Do("press Gameplay.BackToMenu");
+		Assert.Equal(1f, Time.timeScale); // never paused: the run's own scale
+		Assert.Contains("scene: mainMenu", Shown("wait 0.5", "show"));
 	}
 
 	[Fact]
