@@ -108,15 +108,14 @@ public class PanelForge : MonoBehaviour {
             equipedRing = items[itemIndex].itemName.ToString();
         }
         GameCore.Instancia.EquipItem(items[itemIndex].itemName);
-        string x = AddSpacesToSentence(items[itemIndex].itemName.ToString());
-        popUpMsg.ShowMensg("\n" + x + "\nequipped!");
+        popUpMsg.ShowMensg("\n" + AddSpacesToSentence(items[itemIndex].itemName.ToString()) + "\nequipped!");
         refreshHUD();
     }
 
     public void PressedForge() {
-        // Enum value 0 is the ingot entry. Pressing forge on it turns 1000 coins into 1 ingot
+        // GoldIngot is the ingot entry. Pressing forge on it turns 1000 coins into 1 ingot
         // instead of crafting.
-        if ((int)items[itemIndex].itemName == 0) {
+        if (items[itemIndex].itemName == ForgedItens.GoldIngot) {
             if (GameCore.Instancia.coins >= 1000) {
                 popUpMsg.ShowMensg("\nYou melted 1000\ncoins into a Gold Ingot!");
                 GameCore.Instancia.AddMoedas(-1000, true);
@@ -129,8 +128,7 @@ public class PanelForge : MonoBehaviour {
             // there are enough ingots.
             items[itemIndex].unlocked = true;
             GameCore.Instancia.UnlockItem(items[itemIndex].itemName);
-            string x = AddSpacesToSentence(items[itemIndex].itemName.ToString());
-            popUpMsg.ShowMensg("You crafted a\n" + x + ".\n You can equip it now!");
+            popUpMsg.ShowMensg("You crafted a\n" + AddSpacesToSentence(items[itemIndex].itemName.ToString()) + ".\n You can equip it now!");
             GameCore.Instancia.AddIngot(-items[itemIndex].price);
         } else {
             popUpMsg.ShowMensg("Not enough\nMaterials!");
@@ -160,7 +158,7 @@ public class PanelForge : MonoBehaviour {
         activedItem.SetActive(false);
         activedItem = items[itemIndex].itemObj;
         activedItem.SetActive(true);
-        if ((int)items[itemIndex].itemName == 0) {
+        if (items[itemIndex].itemName == ForgedItens.GoldIngot) {
             itemName.text = "Gold Ingot";
             buttomIngot.SetActive(true);
             itemText.text = items[itemIndex].itemText;
