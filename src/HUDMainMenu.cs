@@ -365,26 +365,26 @@ public class HUDMainMenu : MonoBehaviour {
 			_label = inventory.ToString();
 			_inventory = inventory;
 
-			var purchase = _inventory.GetSkuDetails (COINS_2000);
-			coins2000.text = purchase.Price;
+			var skuDetails = _inventory.GetSkuDetails (COINS_2000);
+			coins2000.text = skuDetails.Price;
 
-			purchase = _inventory.GetSkuDetails (TEMPLARPACK);
-			warriorpack.text = purchase.Price;
+			skuDetails = _inventory.GetSkuDetails (TEMPLARPACK);
+			warriorpack.text = skuDetails.Price;
 
-			purchase = _inventory.GetSkuDetails (MAGICIANPACK);
-			sorcererpack.text = purchase.Price;
+			skuDetails = _inventory.GetSkuDetails (MAGICIANPACK);
+			sorcererpack.text = skuDetails.Price;
 
-			purchase = _inventory.GetSkuDetails (CROSSBOWMANPACK);
-			archerpack.text = purchase.Price;
+			skuDetails = _inventory.GetSkuDetails (CROSSBOWMANPACK);
+			archerpack.text = skuDetails.Price;
 
-			purchase = _inventory.GetSkuDetails (PIRATEPACK);
-			piratepack.text = purchase.Price;
+			skuDetails = _inventory.GetSkuDetails (PIRATEPACK);
+			piratepack.text = skuDetails.Price;
 
-			purchase = _inventory.GetSkuDetails (HEADSMANPACK);
-			headsmanpack.text = purchase.Price;
+			skuDetails = _inventory.GetSkuDetails (HEADSMANPACK);
+			headsmanpack.text = skuDetails.Price;
 
-			purchase = _inventory.GetSkuDetails (VIKINGPACK);
-			vikingpack.text = purchase.Price;
+			skuDetails = _inventory.GetSkuDetails (VIKINGPACK);
+			vikingpack.text = skuDetails.Price;
 		}
 	}
 
