@@ -16,7 +16,7 @@ public class Boss : MonoBehaviour
     public Animation anim;
     public GameObject magiaBoss;
     float atackTime;
-    public Boss.Estado estado;
+    public Estado estado;
     int hp = 100;
     int hpMax = 100;
     public int stayTime = 60;

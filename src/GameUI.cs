@@ -102,19 +102,19 @@ public class GameUI : MonoBehaviour {
 
 	public void hpBarChange(int val, int max)
 	{
-		// max must be non-zero. Integer operands are cast to float so that, for example, 30 out of
-		// 120 gives 0.25 instead of 0. Image.fillAmount clamps the result to the range 0 to 1.
-		hpBar.fillAmount =  ((float)val / (float)max);
+		// max must be non-zero. val is cast to float so that, for example, 30 out of 120 gives
+		// 0.25 instead of 0. Image.fillAmount clamps the result to the range 0 to 1.
+		hpBar.fillAmount =  ((float)val / max);
 	}
 
 	public void BossHpBarChange(int val, int max)
 	{
-		bossHP.fillAmount =  ((float)val / (float)max);
+		bossHP.fillAmount =  ((float)val / max);
 	}
 
 	public void manaBarChange(int val, int max)
 	{
-		manaBar.fillAmount = ((float)val / (float)max);
+		manaBar.fillAmount = ((float)val / max);
 		// The skill 1 icon is dimmed to 25% alpha below 5 mana. With 4 mana it is dimmed, and with
 		// 5 it is fully opaque. Only the alpha changes; the RGB channels are kept.
 		if (val <5)

@@ -287,7 +287,7 @@ public class Gameplay : MonoBehaviour {
 			else
 			{ // nivel 1 se nao criou trio, cria 1
 				// The integer Range gives a height of 2, 3 or 4.
-				GameObject mo = Instantiate(Recursos.Instancia.inimigoMorcego, new Vector3(15.0f, (float) Random.Range(2,5), 0), Quaternion.identity) as GameObject;
+				GameObject mo = Instantiate(Recursos.Instancia.inimigoMorcego, new Vector3(15.0f, Random.Range(2,5), 0), Quaternion.identity) as GameObject;
 				Morcego mc = mo.GetComponent<Morcego>();
 				mc.player = player;
 				mc.gameplay = this;
