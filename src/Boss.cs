@@ -142,8 +142,8 @@ public class Boss : MonoBehaviour
         anim.Stop();
         anim.Play("vaiembora");
         col2D.enabled = false;
-        // Waits 35/40 = 0.875 seconds for the exit animation before flying off.
-        yield return new WaitForSeconds(35 / 40.0f);
+        // Waits 0.875 seconds for the exit animation before flying off.
+        yield return new WaitForSeconds(0.875f);
         estado = Estado.vaiEmbora;
         Debug.Log("------- chegou estado vaiembora");
     }
