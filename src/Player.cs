@@ -680,7 +680,7 @@ audioCorrida.Stop();
 		_rigidbody2D.gravityScale = 3 ;
 		gamePlay.matGeral.color = Recursos.Instancia.sceneDefaulCol;
 		gamePlay.moving = true;
-		// dragoes is only written in the shown code.
+		// Nothing reads dragoes; it only marks the 10 s of the black hole.
 		dragoes = true;
 		buracoNegro.SetActive(true);
 		yield return new WaitForSeconds(10);
